@@ -1,0 +1,35 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+
+/// <summary>
+/// Splash timer: after waitingTime seconds it loads the "Front1" scene once. fflage stops a repeat
+/// load on the frames before the switch.
+/// </summary>
+public class MySceneManager : MonoBehaviour
+{
+    private float timer;
+    private int waitingTime;
+    private int fflage;
+
+    void Start()
+    {
+        timer = 0f;
+        waitingTime = 5;
+        fflage = 1;
+    }
+
+    void Update()
+    {
+        timer += Time.deltaTime;
+
+        if (timer > waitingTime)
+        {
+            if (fflage == 1)
+            {
+                fflage = 0;
+                SceneManager.LoadScene("Front1");
+            }
+        }
+    }
+}
