@@ -61,7 +61,7 @@ public static class Program
     /// Sends a message to every object of the scene. An exception from a script is printed and the
     /// game goes on, as Unity logs it.
     /// </summary>
-    public static void Send(List<GameObject> objects, string methodName, object value = null)
+    static void Send(List<GameObject> objects, string methodName, object value = null)
     {
         foreach (GameObject obj in objects)
         {
