@@ -77,8 +77,8 @@ public static class Program
     }
 
     /// <summary>
-    /// A typed line, one a frame: "FIELD VALUE" sets a dropdown's value, "METHOD [ARGUMENT]" calls that public
-    /// method of the scene's scripts; with no argument it hands on the empty text.
+    /// A typed line, one a frame: "FIELD VALUE" sets a dropdown's value, "METHOD [ARGUMENT]" calls
+    /// that public method of the scene's scripts; with no argument it hands on the empty text.
     /// </summary>
     static void Event(string sceneName, List<GameObject> objects, string line)
     {
@@ -129,6 +129,7 @@ public static class Program
             if (loading != null)
             {
                 objects.ForEach(GameObject.Destroy);
+                shown.Clear();
                 sceneName = loading;
                 Console.WriteLine("== scene " + sceneName);
                 objects = Load(sceneName);
