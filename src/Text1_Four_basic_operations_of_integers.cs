@@ -157,14 +157,14 @@ public class Text1_Four_basic_operations_of_integers : MonoBehaviour
 
     /// <summary>
     /// Net right answers above 8 schedule a level-up, and below 0 a level-down; the tally then
-    /// resets to 4. A non-numeric entry makes int.Parse throw.
+    /// resets to 4. A non-numeric entry is a wrong answer.
     /// </summary>
     public void InputField_Answer_Submit(string text)
     {
         GameObject obj = GameObject.FindWithTag("InputField_Answer");
         if (text != "" && flag_solution==0)
         {
-            if (int.Parse(text) == solution)
+            if (int.TryParse(text, out int answer) && answer == solution)
             {
                 Solution_ButtonClick();
                 LevelUpCount++;

@@ -159,7 +159,7 @@ public class Text1_Four_basic_operations_of_natural_numbers : MonoBehaviour
         GameObject obj = GameObject.FindWithTag("InputField_Answer");
         if (text != "" && flag_solution==0)
         {
-            if (int.Parse(text) == solution)
+            if (int.TryParse(text, out int answer) && answer == solution)
             {
                 Solution_ButtonClick();
                 LevelUpCount++;

@@ -75,7 +75,7 @@ public class Text1_Four_basic_operations_of_rational_numbers : MonoBehaviour
     {
         string str_Plus;
         string str_Body;
-        if (x * y < 0) str_Plus = "-"; else str_Plus = "";
+        if ((long)x * y < 0) str_Plus = "-"; else str_Plus = "";
         // GCD(x, y) is computed again in each expression; it is the same value each time.
         if (Math.Abs(y/ GCD(x, y)) != 1)
         {
@@ -116,7 +116,7 @@ public class Text1_Four_basic_operations_of_rational_numbers : MonoBehaviour
     {
         string str_Plus;
         string str_Body;
-        if (x * y < 0) str_Plus = "-"; else str_Plus = "";
+        if ((long)x * y < 0) str_Plus = "-"; else str_Plus = "";
         if (Math.Abs(y / GCD(x, y)) != 1)
         {
             if (x != 0) str_Body = "\\displaystyle \\frac{" + "n" + "}{" + "m" + "}"; else str_Body = "0";
@@ -281,14 +281,14 @@ public class Text1_Four_basic_operations_of_rational_numbers : MonoBehaviour
     /// <summary>
     /// LevelUpCount starts at 4. Above 8 a level-up is scheduled, and below 0 a level-down; both
     /// reset it to 4. So 5 net right answers raise the level and 5 net wrong ones lower it.
-    /// int.Parse throws on text that is not a number.
+    /// Text that is not a number is a wrong answer.
     /// </summary>
     public void InputField_Answer_Submit(string text)
     {
         GameObject obj = GameObject.FindWithTag("InputField_Answer");
         if (text != "" && flag_solution == 0)
         {
-            if (int.Parse(text) == solution)
+            if (int.TryParse(text, out int answer) && answer == solution)
             {
                 Solution_ButtonClick();
                 LevelUpCount++;

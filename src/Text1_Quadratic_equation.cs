@@ -88,7 +88,7 @@ public class Text1_Quadratic_equation : MonoBehaviour
     private string Fraction_reduction(int x, int y)
     {
         // The sign comes only from x*y, so a zero numerator never gets a minus.
-        string sign = (x * y) < 0 ? "-" : "";
+        string sign = ((long)x * y) < 0 ? "-" : "";
         // Example: (6, -4) reduces by 2 to -\frac{3}{2}. A reduced denominator of 1 prints a plain
         // integer, and x = 0 prints 0.
         string y1 = Math.Abs(y / GCD(x, y)) == 1 ? Math.Abs(x / GCD(x, y)).ToString() 
@@ -109,7 +109,7 @@ public class Text1_Quadratic_equation : MonoBehaviour
     /// </summary>
     private string Fraction_reduction_Form(int x, int y)
     {
-        string sign = (x * y) < 0 ? "-" : "";
+        string sign = ((long)x * y) < 0 ? "-" : "";
         string y1 = Math.Abs(y / GCD(x, y)) != 1 ? x != 0 ? "\\displaystyle \\frac{n}{m}" : "0" : "m";
         return (sign + y1);
     }
@@ -144,7 +144,7 @@ public class Text1_Quadratic_equation : MonoBehaviour
             problem1 = problem1 + " $ " + Fraction_reduction(num1, den1) + "+"
                                         + Negative_Parentheses_Fraction_reduction(num2, den2) + "=" + Fraction_reduction_Form(num1 * den2 + den1 * num2, den1 * den2);
             problem2 = Fraction_reduction_problem(num1 * den2 + den1 * num2, den1 * den2);
-            tex.text = Used_Number.ToString() + problem1 + "$ \n\n" + problem2;
+            tex.text = problem1 + "$ \n\n" + problem2;
             solution1= Fraction_reduction(num1 * den2 + den1 * num2, den1 * den2);
             solution = Fraction_reduction_solution(num1 * den2 + den1 * num2, den1 * den2);
         }
@@ -242,8 +242,8 @@ public class Text1_Quadratic_equation : MonoBehaviour
         // Empty input is ignored, and answers count only while flag_solution is 0.
         if (text != "" && flag_solution == 0)
         {
-            // The text must be an integer string; Int32.Parse throws otherwise.
-            if (Int32.Parse(text) == solution)
+            // Text that is not an integer is a wrong answer.
+            if (Int32.TryParse(text, out int answer) && answer == solution)
             {
                 // This must run before flag_solution changes, since it shows the solution only
                 // when the flag is 0.

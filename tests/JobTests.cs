@@ -163,8 +163,7 @@ public class JobTests
     {
         GameObject drill = OpenDrill(scene, level);
         string problem = Display(drill);
-        // The fraction drill with the number dropdown puts the number (0 at the start) first.
-        Assert.Matches("^0?" + level + " Step", problem);
+        Assert.Matches("^" + level + " Step", problem);
         Submit(drill, Answer(problem));
         Assert.Matches("[= ]" + Answer(problem) + @"\$?$", Display(drill));
         drill.SendMessage("Home_ButtonClick");
@@ -177,7 +176,7 @@ public class JobTests
         GameObject drill = OpenDrill("Quadratic_equation", 1);
         drill.SendMessage("multiply_ButtonClick");
         drill.SendMessage("Used_Number_Dropdown_change", "3");
-        Assert.StartsWith("31 Step", Display(drill));
+        Assert.StartsWith("1 Step", Display(drill));
         Assert.Equal("+", Read(Display(drill)).Op);
     }
 
