@@ -229,7 +229,7 @@ public class JobTests
             Wait(drill, 3.5f);
         }
         Assert.Equal(3, PlayerPrefs.GetInt(key, 0));
-        Assert.Matches("^0?3 Step", Display(drill));
+        Assert.Matches("^3 Step", Display(drill));
         for (int i = 0; i < 5; i++)
         {
             Assert.Equal(3, PlayerPrefs.GetInt(key, 0));
@@ -240,7 +240,7 @@ public class JobTests
         drill.SendMessage("Step_Down_ButtonClick");
         drill.SendMessage("Step_Down_ButtonClick");
         Assert.Equal(1, PlayerPrefs.GetInt(key, 0));
-        Assert.Matches("^0?1 Step", Display(drill));
+        Assert.Matches("^1 Step", Display(drill));
         drill.SendMessage("Step_Up_ButtonClick");
         Assert.Equal(2, PlayerPrefs.GetInt(key, 0));
     }
