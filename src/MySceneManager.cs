@@ -3,20 +3,20 @@ using UnityEngine.SceneManagement;
 
 
 /// <summary>
-/// Splash timer: after waitingTime seconds it loads the "Front1" scene once. fflage stops a repeat
-/// load on the frames before the switch.
+/// Splash timer: after waitingTime seconds it loads the "Front1" scene once. loadPending stops a
+/// repeat load on the frames before the switch.
 /// </summary>
 public class MySceneManager : MonoBehaviour
 {
     private float timer;
     private int waitingTime;
-    private int fflage;
+    private int loadPending;
 
     void Start()
     {
         timer = 0f;
         waitingTime = 5;
-        fflage = 1;
+        loadPending = 1;
     }
 
     void Update()
@@ -25,9 +25,9 @@ public class MySceneManager : MonoBehaviour
 
         if (timer > waitingTime)
         {
-            if (fflage == 1)
+            if (loadPending == 1)
             {
-                fflage = 0;
+                loadPending = 0;
                 SceneManager.LoadScene("Front1");
             }
         }

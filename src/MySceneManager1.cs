@@ -3,20 +3,20 @@ using UnityEngine.SceneManagement;
 
 
 /// <summary>
-/// Timer that loads "Learning_List" once, after waitingTime seconds. fflage stops a repeat load on
-/// later frames.
+/// Timer that loads "Learning_List" once, after waitingTime seconds. loadPending stops a repeat load
+/// on later frames.
 /// </summary>
 public class MySceneManager1 : MonoBehaviour
 {
     private float timer;
     private int waitingTime;
-    private int fflage;
+    private int loadPending;
 
     void Start()
     {
         timer = 0f;
         waitingTime = 5;
-        fflage = 1;
+        loadPending = 1;
     }
 
     void Update()
@@ -25,9 +25,9 @@ public class MySceneManager1 : MonoBehaviour
 
         if (timer > waitingTime)
         {
-            if (fflage == 1)
+            if (loadPending == 1)
             {
-                fflage = 0;
+                loadPending = 0;
                 SceneManager.LoadScene("Learning_List");
             }
         }
