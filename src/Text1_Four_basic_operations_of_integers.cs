@@ -50,7 +50,7 @@ public class Text1_Four_basic_operations_of_integers : MonoBehaviour
         return x.ToString();
     }
 
-    private void Practice_problem(int ttype)
+    private void Practice_problem(int type)
     {
         TexDrawLib.TEXDraw work_TEXDraw = GetComponent<TexDrawLib.TEXDraw>();
         System.Random random = new System.Random();
@@ -58,7 +58,7 @@ public class Text1_Four_basic_operations_of_integers : MonoBehaviour
 
         work_TEXDraw.text = currentLevel.ToString() + " Step " + "\n \n";
         flag_solution = 0;
-        if (ttype == 1)
+        if (type == 1)
         {
             a = random.Next(-10 * currentLevel, 10 * currentLevel);
             b = random.Next(-10 * currentLevel, 10 * currentLevel);
@@ -66,14 +66,14 @@ public class Text1_Four_basic_operations_of_integers : MonoBehaviour
             solution = a + b;
         }
 
-        if (ttype == 2)
+        if (type == 2)
         {
             a = random.Next(-10 * currentLevel, 10 * currentLevel);
             b = random.Next(-10 * currentLevel, 10 * currentLevel);
             work_TEXDraw.text = work_TEXDraw.text + " $ " + a.ToString() + "-" + Negative_Parentheses(b) + " $ ";
             solution = a - b;
         }
-        if (ttype == 3)
+        if (type == 3)
         {
             a = random.Next(-10 * currentLevel, 10 * currentLevel);
             b = random.Next(-10 * currentLevel, 10 * currentLevel);
@@ -83,7 +83,7 @@ public class Text1_Four_basic_operations_of_integers : MonoBehaviour
 
         // The dividend is a*b and b is forced nonzero, so the division is exact and the answer is
         // a. With a = 0 the problem reads 0÷b = 0.
-        if (ttype == 4)
+        if (type == 4)
         {
             a = random.Next(-10 * currentLevel, 10 * currentLevel);
             b = random.Next(-10 * currentLevel, 10 * currentLevel);

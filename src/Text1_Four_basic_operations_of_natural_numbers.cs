@@ -45,7 +45,7 @@ public class Text1_Four_basic_operations_of_natural_numbers : MonoBehaviour
     /// Replaces the display text and clears flag_solution. Every pending automatic action ends
     /// here.
     /// </summary>
-    private void Practice_problem(int ttype)
+    private void Practice_problem(int type)
     {
         TexDrawLib.TEXDraw work_TEXDraw = GetComponent<TexDrawLib.TEXDraw>();
         System.Random random = new System.Random();
@@ -53,7 +53,7 @@ public class Text1_Four_basic_operations_of_natural_numbers : MonoBehaviour
 
         work_TEXDraw.text = currentLevel.ToString() + " Step " + "\n \n";
         flag_solution = 0;
-        if (ttype == 1)
+        if (type == 1)
         {
             a = random.Next(1, 10 * currentLevel);
             b = random.Next(1, 10 * currentLevel);
@@ -61,7 +61,7 @@ public class Text1_Four_basic_operations_of_natural_numbers : MonoBehaviour
             solution = a + b;
         }
 
-        if (ttype == 2)
+        if (type == 2)
         {
             // a starts at 2 so the range [1, a) for b is never empty. This makes a-b at least 1.
             a = random.Next(2, 10 * currentLevel);
@@ -69,7 +69,7 @@ public class Text1_Four_basic_operations_of_natural_numbers : MonoBehaviour
             work_TEXDraw.text = work_TEXDraw.text + " $ " + a.ToString() + "-" + b.ToString() + " $ ";
             solution = a - b;
         }
-        if (ttype == 3)
+        if (type == 3)
         {
             a = random.Next(1, 10 * currentLevel);
             b = random.Next(1, 10 * currentLevel);
@@ -77,7 +77,7 @@ public class Text1_Four_basic_operations_of_natural_numbers : MonoBehaviour
             solution = a * b;
         }
 
-        if (ttype == 4)
+        if (type == 4)
         {
             // The dividend is built as a*b, so the quotient is always exactly a.
             a = random.Next(1, 10 * currentLevel);

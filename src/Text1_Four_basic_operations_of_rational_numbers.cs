@@ -147,10 +147,10 @@ public class Text1_Four_basic_operations_of_rational_numbers : MonoBehaviour
     }
 
     /// <summary>
-    /// ttype selects the operation, 1 to 4. Operands fall in [-10*level, 10*level), and the upper
+    /// type selects the operation, 1 to 4. Operands fall in [-10*level, 10*level), and the upper
     /// bound is exclusive.
     /// </summary>
-    private void Practice_problem(int ttype)
+    private void Practice_problem(int type)
     {
         TexDrawLib.TEXDraw work_TEXDraw = GetComponent<TexDrawLib.TEXDraw>();
         System.Random random = new System.Random();
@@ -167,7 +167,7 @@ public class Text1_Four_basic_operations_of_rational_numbers : MonoBehaviour
         if (g == 0) g = 1;
 
         //問題
-        if (ttype == 1)
+        if (type == 1)
         {
             problem1 = problem1 + " $ " + Fraction_reduction(a, b) + "+" + Negative_Parentheses_Fraction_reduction(c, g) + "=" + Fraction_reduction_Form(a * g + b * c, b * g);
             problem2 = Fraction_reduction_problem(a * g + b * c, b * g);
@@ -175,7 +175,7 @@ public class Text1_Four_basic_operations_of_rational_numbers : MonoBehaviour
             solution1 = Fraction_reduction(a * g + b * c, b * g);
             solution = Fraction_reduction_solution(a*g+b*c, b*g);
         }
-        if (ttype == 2)
+        if (type == 2)
         {
             problem1 = problem1 + " $ " + Fraction_reduction(a, b) + "-" + Negative_Parentheses_Fraction_reduction(c, g) + "=" + Fraction_reduction_Form(a * g - b * c, b * g);
             problem2 = Fraction_reduction_problem(a * g - b * c, b * g);
@@ -183,7 +183,7 @@ public class Text1_Four_basic_operations_of_rational_numbers : MonoBehaviour
             solution1 = Fraction_reduction(a * g - b * c, b * g);
             solution = Fraction_reduction_solution(a * g - b * c, b * g);
         }
-        if (ttype == 3)
+        if (type == 3)
         {
             problem1 = problem1 + " $ " + Fraction_reduction(a, b) + "\\times" + Negative_Parentheses_Fraction_reduction(c, g) + "=" + Fraction_reduction_Form(a * c, b * g);
             problem2 = Fraction_reduction_problem(a * c, b * g);
@@ -194,7 +194,7 @@ public class Text1_Four_basic_operations_of_rational_numbers : MonoBehaviour
         // This must stay before the divide case, because c becomes a denominator there (b*c). The
         // order matters: cases 1 to 3 may still use c = 0.
         if (c == 0) c = 1;
-        if (ttype == 4)
+        if (type == 4)
         {
             problem1 = problem1 + " $ " + Fraction_reduction(a, b) + "\\div" + Negative_Parentheses_Fraction_reduction(c, g) + "=" + Fraction_reduction_Form(a * g, b * c);
             problem2 = Fraction_reduction_problem(a * g, b * c);

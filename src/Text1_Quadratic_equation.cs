@@ -117,7 +117,7 @@ public class Text1_Quadratic_equation : MonoBehaviour
     {
         return Math.Abs(y / GCD(x, y)) != 1 ? x!=0? "For coprime natural numbers $m$ and $n$,\n \n what is the value of $m+n$?" : "0" : "What is the value of the nonnegative integer $m$?";
     }
-    private void Practice_problem(int ttype)
+    private void Practice_problem(int type)
     {
         TEXDraw tex = GetComponent<TEXDraw>();
         System.Random random = new();
@@ -139,7 +139,7 @@ public class Text1_Quadratic_equation : MonoBehaviour
             den1 = 1;
         if (den2 == 0)
             den2 = 1;
-        if (ttype == 1) 
+        if (type == 1) 
         {
             problem1 = problem1 + " $ " + Fraction_reduction(num1, den1) + "+"
                                         + Negative_Parentheses_Fraction_reduction(num2, den2) + "=" + Fraction_reduction_Form(num1 * den2 + den1 * num2, den1 * den2);
@@ -148,7 +148,7 @@ public class Text1_Quadratic_equation : MonoBehaviour
             solution1= Fraction_reduction(num1 * den2 + den1 * num2, den1 * den2);
             solution = Fraction_reduction_solution(num1 * den2 + den1 * num2, den1 * den2);
         }
-        if (ttype == 2)
+        if (type == 2)
         {
             problem1 = problem1 + " $ " + Fraction_reduction(num1, den1) + "-"
                                         + Negative_Parentheses_Fraction_reduction(num2, den2) + "=" + Fraction_reduction_Form(num1 * den2 - den1 * num2, den1 * den2);
@@ -157,7 +157,7 @@ public class Text1_Quadratic_equation : MonoBehaviour
             solution1= Fraction_reduction(num1 * den2 - den1 * num2, den1 * den2);
             solution = Fraction_reduction_solution(num1 * den2 - den1 * num2, den1 * den2);
         }
-        if (ttype == 3)
+        if (type == 3)
         {
             problem1 = problem1 + " $ " + Fraction_reduction(num1, den1) + "\\times"
                                         + Negative_Parentheses_Fraction_reduction(num2, den2) + "=" + Fraction_reduction_Form(num1 * num2, den1 * den2);
@@ -170,7 +170,7 @@ public class Text1_Quadratic_equation : MonoBehaviour
         // becomes a factor of the result's denominator.
         if (num2 == 0)
             num2 = 1;
-        if (ttype == 4)
+        if (type == 4)
         {
             problem1 = problem1 + " $ " + Fraction_reduction(num1, den1) + "\\div"
                                         + Negative_Parentheses_Fraction_reduction(num2, den2) + "=" + Fraction_reduction_Form(num1 * den2, den1 * num2);
