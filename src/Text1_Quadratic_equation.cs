@@ -91,9 +91,9 @@ public class Text1_Quadratic_equation : MonoBehaviour
         string sign = ((long)x * y) < 0 ? "-" : "";
         // Example: (6, -4) reduces by 2 to -\frac{3}{2}. A reduced denominator of 1 prints a plain
         // integer, and x = 0 prints 0.
-        string y1 = Math.Abs(y / GCD(x, y)) == 1 ? Math.Abs(x / GCD(x, y)).ToString() 
+        string body = Math.Abs(y / GCD(x, y)) == 1 ? Math.Abs(x / GCD(x, y)).ToString() 
             : x!=0 ? "\\displaystyle \\frac{"+ Math.Abs(x / GCD(x, y)).ToString() + "}" + "{" + Math.Abs(y / GCD(x, y)).ToString()+ "}":"0";
-        return (sign + y1);
+        return (sign + body);
     }
     /// <summary>
     /// 약분한 결과
@@ -110,8 +110,8 @@ public class Text1_Quadratic_equation : MonoBehaviour
     private string Fraction_reduction_Form(int x, int y)
     {
         string sign = ((long)x * y) < 0 ? "-" : "";
-        string y1 = Math.Abs(y / GCD(x, y)) != 1 ? x != 0 ? "\\displaystyle \\frac{n}{m}" : "0" : "m";
-        return (sign + y1);
+        string body = Math.Abs(y / GCD(x, y)) != 1 ? x != 0 ? "\\displaystyle \\frac{n}{m}" : "0" : "m";
+        return (sign + body);
     }
     private string Fraction_reduction_problem(int x, int y)
     {
